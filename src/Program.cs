@@ -38,6 +38,11 @@ namespace Framosai.Samples
                 objApi = new Api("./activation_key.json"); // will throw an exception if it can not be found
             }
 
+            Run(objApi, sFAIMDir);
+        }
+
+        internal static void Run(Api objApi, string sFAIMDir)
+        {
             string sModelDir = ".\\models";
             string sResDir = ".\\";
             // With no FAIM_SDK, models and the image are looked up relative to the working
